@@ -207,12 +207,12 @@ namespace DualTrackBar
                     this.activeStopwatch = null;
 
                 // Outside the window ValueA follows ValueB; for example with ValueB at 4 and range
-                // 0 to 10 it returns 5, while a ValueB below 0 returns 0.
+                // 0 to 10 it returns 4, while a ValueB below 0 returns 0.
                 if (this._valueB < this.minimum)
                     return this.minimum;
                 if (this._valueB > this.maximum)
                     return this.maximum;
-                return this._valueB + 1;
+                return this._valueB;
             }
             set
             {
@@ -577,6 +577,10 @@ namespace DualTrackBar
 
         protected virtual void OnValueChangedA(System.EventArgs eventArgs)
         {
+            // Only ValueA changes count as scrolling, so only they start the window that makes
+            // ValueA show the dragged value; it starts before the handlers, so they read that value.
+            this.OnScroll(eventArgs);
+
             if (ValueChangedA != null)
             {
                 ValueChangedA(this, eventArgs);
@@ -585,9 +589,6 @@ namespace DualTrackBar
             // Layout and invalidate run after the handlers so the thumbs show any values the
             // handlers changed.
             this.LayoutTrackBarParts();
-            // Only ValueA changes count as scrolling, so only they start the window that makes
-            // ValueA show the dragged value.
-            this.OnScroll(eventArgs);
             this.Invalidate();
         }
 
@@ -681,8 +682,37 @@ namespace DualTrackBar
 
         private void DrawTicks(Graphics graphics)
         {
-            if (tickStyle == TickStyle.None) return;
+            if (tickStyle == TickStyle.None || tickFrequency <= 0) return;
 
+            // Each tick lies across the middle of thumb A as LayoutTrackBarParts places it for
+            // that value, just outside the thumb on the side or sides that TickStyle names.
+            float area = Horizontal ? Width - 26 : Height - 26;
+            float relativeMax = Maximum - Minimum;
+            float increment = relativeMax > 0 ? area / relativeMax : 0;
+            float middle = Horizontal ? Height / 2 : Width / 2;
+            using (Pen p = new Pen(Color.Black))
+            {
+                for (int value = minimum; value <= maximum; value += tickFrequency)
+                {
+                    float offset = 3 + increment * (value - minimum);
+                    float along = Horizontal ? offset + 12 : (area - offset) + 12;
+                    if (tickStyle != TickStyle.BottomRight)
+                        DrawTick(graphics, p, along, middle - 20);
+                    if (tickStyle != TickStyle.TopLeft)
+                        DrawTick(graphics, p, along, middle + 16);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Draws one tick 4 pixels long, starting across the track at the given distance.
+        /// </summary>
+        private void DrawTick(Graphics graphics, Pen pen, float along, float across)
+        {
+            if (Horizontal)
+                graphics.DrawLine(pen, along, across, along, across + 4);
+            else
+                graphics.DrawLine(pen, across, along, across + 4, along);
         }
 
         #endregion
