@@ -1,6 +1,7 @@
 using System;  
 using System.Collections.Generic;  
 using System.IO.Ports;
+using System.Linq;
 using System.Net;
 using System.Windows.Forms;
 
@@ -42,6 +43,7 @@ namespace SelvaTor
             {
                 _serialPort = new SerialPort(selected_port,
                 9600, Parity.None, 8, StopBits.One);
+                _serialPort.DataReceived += _serialPort_DataReceived;
 
                 _serialPort.ReadBufferSize = 5000;  // I could find a COLA unit transmit 3530 bytes 
 
@@ -99,7 +101,7 @@ namespace SelvaTor
             }
         }
 
-        private void ProcessReceivedByte(byte readByte)
+        internal void ProcessReceivedByte(byte readByte)
         {
             _rawRxBytes.Add(readByte);
 
@@ -120,6 +122,7 @@ namespace SelvaTor
                         {
                             // remove the checksum from the packet
                             _currentPacket.RemoveAt(_currentPacket.Count - 1);
+                            ProcessReceivedPacket(_currentPacket);
                         }
                         else
                         {
@@ -154,6 +157,8 @@ namespace SelvaTor
             while (packetIndex < currentPacket.Count - 1)
             {
                 byte dataCode = (byte)(currentPacket[packetIndex++] & 0xC0);
+                // each message goes to the parsers laid out as a UDP datagram: 0x02, 0x01, type, data
+                var message = new List<byte> { 0x02, 0x01, currentPacket[packetIndex - 1] };
                 byte dataLength;
                 switch (dataCode)
                 {
@@ -172,7 +177,8 @@ namespace SelvaTor
                     default:
                         throw new ApplicationException("Invalid message length code");
                 }
-                Console.WriteLine("rx data?");
+                message.AddRange(currentPacket.Skip(packetIndex).Take(dataLength));
+                process_udp(this, new ReceivedEventArg(message.ToArray()));
                 packetIndex += dataLength;
             }
         }
