@@ -34,6 +34,11 @@ public sealed class MainFormFixture
         return (T)Form.Invoke(action);
     }
 
+    public void Ui(Action action)
+    {
+        Form.Invoke(action);
+    }
+
     /// <summary>
     /// The one control of that name inside the given one, or inside the window.
     /// </summary>
@@ -53,7 +58,6 @@ public sealed class MainFormFixture
             Find<TextBox>("ipAddress").Text = "127.0.0.1";
             Find<ComboBox>("portName").Text = port;
             Find<Button>("connect").PerformClick();
-            return Form.comms.getPortStatus();
         });
     }
 

@@ -40,7 +40,6 @@ public class MainFormTests
             window.Find<CheckBox>("useIp").Checked = true;
             window.Find<TextBox>("ipAddress").Text = "not an address";
             window.Find<Button>("connect").PerformClick();
-            return 0;
         });
         Assert.Equal("Not a valid IP address", window.Find<Label>("portStatus").Text);
         Assert.Same(before, window.Form.comms._masterIp);
@@ -59,7 +58,7 @@ public class MainFormTests
         var indicator = window.Find<RadioButton>("check", flag);
         bool before = window.Ui(() => indicator.Checked);
 
-        window.Ui(() => { window.Find<Button>("btn", flag).PerformClick(); return 0; });
+        window.Ui(() => window.Find<Button>("btn", flag).PerformClick());
         MainFormFixture.WaitFor(() => window.Ui(() => indicator.Checked) != before);
         Assert.Equal(!before, window.Form.cola.basicFlags.getFlagState(BasicFlags.Flags.KneeOn));
     }
@@ -88,7 +87,7 @@ public class MainFormTests
         string button = before == 10 ? "spinnerDown" : "spinnerUp";
         int after = before == 10 ? 9 : before + 1;
 
-        window.Ui(() => { window.Find<Button>(button, spinner).PerformClick(); return 0; });
+        window.Ui(() => window.Find<Button>(button, spinner).PerformClick());
         MainFormFixture.WaitFor(() => window.Ui(() => spinner.GetDisplayValue()) == after.ToString());
         Assert.Equal(after, window.Form.cola.masterGain._master_gain);
     }

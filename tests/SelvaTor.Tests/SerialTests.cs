@@ -47,6 +47,7 @@ public class SerialTests
         finally
         {
             socat.Kill();
+            Directory.Delete(folder, true);
         }
     }
 

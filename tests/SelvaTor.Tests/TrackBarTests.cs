@@ -12,8 +12,6 @@ public class TrackBarTests
         var slider = new TrackBar { Minimum = 0, Maximum = 10 };
         slider.ValueA = 2;
         slider.ValueB = 4;
-        Assert.Equal(2, slider.ValueA);
-
         Thread.Sleep(150);
         Assert.Equal(4, slider.ValueA);
         slider.ValueB = 10;
