@@ -48,14 +48,14 @@ public sealed class MainFormFixture
     }
 
     /// <summary>
-    /// Chooses serial or IP, with the address of this machine, and presses Connect.
+    /// Chooses serial or IP, with the address of this machine unless told another, and presses Connect.
     /// </summary>
-    public void Connect(bool overIp, string port = "")
+    public void Connect(bool overIp, string port = "", string address = "127.0.0.1")
     {
         Ui(() =>
         {
             Find<CheckBox>("useIp").Checked = overIp;
-            Find<TextBox>("ipAddress").Text = "127.0.0.1";
+            Find<TextBox>("ipAddress").Text = address;
             Find<ComboBox>("portName").Text = port;
             Find<Button>("connect").PerformClick();
         });

@@ -35,12 +35,7 @@ public class MainFormTests
     public void ConnectingOverIpOpensThePortAndAnAddressThatDoesNotParseOpensNothing()
     {
         IPAddress before = window.Form.comms._masterIp;
-        window.Ui(() =>
-        {
-            window.Find<CheckBox>("useIp").Checked = true;
-            window.Find<TextBox>("ipAddress").Text = "not an address";
-            window.Find<Button>("connect").PerformClick();
-        });
+        window.Connect(overIp: true, address: "not an address");
         Assert.Equal("Not a valid IP address", window.Find<Label>("portStatus").Text);
         Assert.Same(before, window.Form.comms._masterIp);
 
