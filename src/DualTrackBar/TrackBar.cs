@@ -235,10 +235,12 @@ namespace DualTrackBar
         {
             get
             {
-                // Only the lower bound is checked on read; the setter already clamps to both
-                // bounds.
+                // Both bounds are checked on read too, since Minimum or Maximum may have moved past
+                // the stored value since it was set.
                 if (this._valueB < this.minimum)
                     return this.minimum;
+                if (this._valueB > this.maximum)
+                    return this.maximum;
 
                 return this._valueB;
             }
@@ -676,7 +678,7 @@ namespace DualTrackBar
             }
 
             point.Offset(0, -7);
-            return maximum - (int)(point.Y / increment) + minimum;
+            return maximum - (int)(point.Y / increment);
 
         }
 

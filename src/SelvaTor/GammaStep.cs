@@ -31,7 +31,7 @@ namespace SelvaTor
             {
                   MessageType,
                   (byte)select,
-                  (byte)step,
+                  (byte)(18 - step),
             };
         }
     }

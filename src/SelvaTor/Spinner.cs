@@ -24,7 +24,8 @@ namespace SelvaTor
             if (current_val < vals.Count - 1)
             {
                 current_val += 1;
-                Change(this, e);
+                this.SpinnerLabel.Text = vals[current_val];
+                Change?.Invoke(this, e);
             }
         }
 
@@ -33,7 +34,8 @@ namespace SelvaTor
             if (current_val > 0)
             {
                 current_val -= 1;
-                Change(this, e);
+                this.SpinnerLabel.Text = vals[current_val];
+                Change?.Invoke(this, e);
             }
         }
 
@@ -96,10 +98,11 @@ namespace SelvaTor
 
             if (new_val >= min && new_val <= max)
             {
-                current_val = ret_vals.IndexOf(new_val);
+                int index = ret_vals.IndexOf(new_val);
 
-                if (current_val >= 0)
+                if (index >= 0)
                 {
+                    current_val = index;
                     this.SpinnerLabel.Text = vals[current_val];
                 }
                 else

@@ -83,7 +83,7 @@ public class MainFormTests
         int after = before == 10 ? 9 : before + 1;
 
         window.Ui(() => window.Find<Button>(button, spinner).PerformClick());
-        MainFormFixture.WaitFor(() => window.Ui(() => spinner.GetDisplayValue()) == after.ToString());
-        Assert.Equal(after, window.Form.cola.masterGain._master_gain);
+        MainFormFixture.WaitFor(() => window.Form.cola.masterGain._master_gain == after);
+        Assert.Equal(after.ToString(), window.Ui(() => spinner.GetDisplayValue()));
     }
 }

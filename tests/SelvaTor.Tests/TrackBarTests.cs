@@ -16,6 +16,27 @@ public class TrackBarTests
         Assert.Equal(4, slider.ValueA);
         slider.ValueB = 10;
         Assert.Equal(10, slider.ValueA);
+        slider.Maximum = 8;
+        Assert.Equal(new[] { 8, 8 }, new[] { slider.ValueA, slider.ValueB });
+    }
+
+    [Fact]
+    public void DraggingThumbAOnAVerticalBarGivesTheValueUnderTheMouse()
+    {
+        // 100 pixels of travel for 10 to 20: thumb A starts at 10 across 103 to 115, and 15 lies at 59
+        var slider = new DraggedTrackBar { Size = new Size(126, 60), Minimum = 10, Maximum = 20, Orientation = Orientation.Vertical };
+        slider.Drag(30, 109, 59);
+        Assert.Equal(15, slider.ValueA);
+    }
+
+    private class DraggedTrackBar : TrackBar
+    {
+        public void Drag(int x, int fromY, int toY)
+        {
+            OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, fromY, 0));
+            OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, x, toY, 0));
+            OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, x, toY, 0));
+        }
     }
 
     [Theory]
