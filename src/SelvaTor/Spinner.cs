@@ -23,8 +23,7 @@ namespace SelvaTor
         {
             if (current_val < vals.Count - 1)
             {
-                current_val += 1;
-                this.SpinnerLabel.Text = vals[current_val];
+                SetValue(current_val + 1);
                 Change?.Invoke(this, e);
             }
         }
@@ -33,8 +32,7 @@ namespace SelvaTor
         {
             if (current_val > 0)
             {
-                current_val -= 1;
-                this.SpinnerLabel.Text = vals[current_val];
+                SetValue(current_val - 1);
                 Change?.Invoke(this, e);
             }
         }
