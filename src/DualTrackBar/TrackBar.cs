@@ -621,16 +621,16 @@ namespace DualTrackBar
             // An empty range gives an increment of 0, so both thumbs sit at the start instead of
             // dividing by zero.
             float increment = relativeMax > 0 ? area / relativeMax : 0;
-            // Offset uses the ValueA getter, so thumb A is drawn at the followed ValueB position
+            // OffsetA uses the ValueA getter, so thumb A is drawn at the followed ValueB position
             // once the scroll window has expired.
-            float offset = 3 + increment * (ValueA - minimum);
-            float offset1 = increment * (ValueB - minimum);
+            float offsetA = 3 + increment * (ValueA - minimum);
+            float offsetB = increment * (ValueB - minimum);
             // ValueA Object
-            ThumbA.Location = Horizontal ? Point.Round(new PointF(offset + 6, Height / 2 - 14))
-                                        : Point.Round(new PointF(Width / 2 - 14, (area - offset) + 6));
+            ThumbA.Location = Horizontal ? Point.Round(new PointF(offsetA + 6, Height / 2 - 14))
+                                        : Point.Round(new PointF(Width / 2 - 14, (area - offsetA) + 6));
             // ValueB Object
-            ThumbB.Location = Horizontal ? Point.Round(new PointF(offset1 + 6, Height / 2 - 14))
-                                        : Point.Round(new PointF(Width / 2 - 14, (area - offset1) + 6));
+            ThumbB.Location = Horizontal ? Point.Round(new PointF(offsetB + 6, Height / 2 - 14))
+                                        : Point.Round(new PointF(Width / 2 - 14, (area - offsetB) + 6));
         }
 
         /// <summary>
