@@ -36,7 +36,7 @@ namespace SelvaTor
                 Console.WriteLine("- added event handler for IP");
                 udp.ReceivedEvent -= new EventHandler<ReceivedEventArg>(process_udp);
                 udp.ReceivedEvent += new EventHandler<ReceivedEventArg>(process_udp);
-                udp.uDPStartListen();
+                udp.udpStartListen();
                 IpIsListening = true;
             }
             else
@@ -202,7 +202,7 @@ namespace SelvaTor
         {
             try
             {
-                udp.uDPSend(message, _masterIp);
+                udp.udpSend(message, _masterIp);
             }
             catch
             {

@@ -28,18 +28,18 @@ namespace SelvaTor
             _udpClient = new UdpClient(1080);
 
             // start the udp listener in a background thread
-            udp_listen_thread = new Thread(new ThreadStart(uDPListen));
+            udp_listen_thread = new Thread(new ThreadStart(udpListen));
             udp_listen_thread.IsBackground = true;
             udp_listen_thread.Start();
 
         }
 
-        public void uDPStartListen()
+        public void udpStartListen()
         {
             listening = true;
         }
 
-        private void uDPListen()
+        private void udpListen()
         {
             IPEndPoint RemoteIpEndPoint = new IPEndPoint(IPAddress.Any, 1080);
             while (true)
@@ -66,7 +66,7 @@ namespace SelvaTor
             }
         }
 
-        public void uDPSend(IEnumerable<byte> message, IPAddress masterIp)
+        public void udpSend(IEnumerable<byte> message, IPAddress masterIp)
         {
             List<byte> packet = new List<byte>(10);
 
@@ -87,7 +87,7 @@ namespace SelvaTor
             _udpClient.Send(sendBytes, packet.Count, new IPEndPoint(masterIp, 1080));
         }
 
-        public void uDPStop()
+        public void udpStop()
         {
             listening = false;
             Application.DoEvents();
