@@ -87,7 +87,7 @@ namespace SelvaTor
                 // The cast to Int16 sign-extends the two bytes, so 0xFFFF becomes -1 instead of
                 // 65535.
                 _black = pf.scale((Int16)((data[5] << 8) | data[6]), -32768, 32767, 0, 1000);
-                _nd = (data[7]);
+                _nd = data[7];
                 _cc = data[8];
             }
 
@@ -125,7 +125,6 @@ namespace SelvaTor
     {
         private int flags;
         private int _flags;
-        private PacketForm pf = new PacketForm();
         private byte MessageType = 0x81;
 
         /// <summary>
@@ -259,7 +258,7 @@ namespace SelvaTor
                     MessageType,
                     (byte)(flags >> 24), (byte)(flags >> 16), (byte)(flags >> 8), (byte)(flags & 0xFF),
                     0,
-                    (byte)(0x26) //38 required by CCU control, same number used in python control
+                    0x26 //38 required by CCU control, same number used in python control
             };
 
             // Clearing after each build means flags from Set and appendFlags are used only once,
@@ -567,7 +566,7 @@ namespace SelvaTor
             if (data[2] == MessageType)
             {
                 // Speed is stored as a raw signed 16-bit value and is not rescaled to 0 to 1000.
-                _speed = ((Int16)(data[3] << 8 | data[4]));
+                _speed = (Int16)(data[3] << 8 | data[4]);
                 _esc = pf.scale((Int16)(data[5] << 8 | data[6]), 0, 1125, 0, 1000);
             }
         }
@@ -589,7 +588,6 @@ namespace SelvaTor
     {
         private byte MessageType1 = 0x4B;//masterGain
         private byte MessageType2 = 0x8B; //detail level
-        private PacketForm pf = new PacketForm();
 
         //'global' reference to existing [data] values
         public int _master_gain;
