@@ -1,5 +1,4 @@
 using System;
-using System.IO.Ports;
 
 namespace SelvaTor
 {
@@ -119,7 +118,7 @@ namespace SelvaTor
 
         }// End Of Build
 
-    }//End of IrisBlackFilersFX
+    }//End of IrisBlackFilterFX
 
     public class BasicFlags
     {
@@ -186,7 +185,7 @@ namespace SelvaTor
         /// <summary>
         /// Set a new flag value based on ToggleAndBuild
         /// </summary>
-        /// <param name="flags"> flag sent as parameter that is set </param>
+        /// <param name="flag"> flag sent as parameter that is set </param>
         public void Set(Flags flag, bool state)
         {
             // Set can only turn a bit on; a false state leaves the flags unchanged.
@@ -199,7 +198,7 @@ namespace SelvaTor
         /// <summary>
         /// toggles a flag on and off
         /// </summary>
-        /// <param name="flags"></param>
+        /// <param name="flag"></param>
         public void Toggle(Flags flag, bool state)
         {
             if (state == true)
