@@ -96,9 +96,7 @@ namespace DualTrackBar
                 if (this.orientation != value)
                 {
                     this.orientation = value;
-                    int height = this.Height;
-                    int width = this.Width;
-                    this.Size = new Size(height, width);
+                    this.Size = new Size(this.Height, this.Width);
                     LayoutTrackBarParts();
                     this.Invalidate();
                 }

@@ -82,9 +82,7 @@ namespace SelvaTor
                 packet.Add(dataByte);
             }
 
-            Byte[] sendBytes = packet.ToArray(); 
-
-            _udpClient.Send(sendBytes, packet.Count, new IPEndPoint(masterIp, 1080));
+            _udpClient.Send(packet.ToArray(), packet.Count, new IPEndPoint(masterIp, 1080));
         }
 
         public void udpStop()
