@@ -483,8 +483,8 @@ namespace SelvaTor
             {
                 _master = pf.scale((Int16)((data[3] << 8) | data[4]), -32768, 32767, 0, 1000);
                 _red = pf.scale((Int16)((data[5] << 8) | data[6]), -32768, 32767, 0, 1000);
-                _green = pf.scale((Int16)((data[7] << 8 | data[8])), -32768, 32767, 0, 1000);
-                _blue = pf.scale((Int16)((data[9] << 8 | data[10])), -32768, 32767, 0, 1000);
+                _green = pf.scale((Int16)((data[7] << 8) | data[8]), -32768, 32767, 0, 1000);
+                _blue = pf.scale((Int16)((data[9] << 8) | data[10]), -32768, 32767, 0, 1000);
             }
         }
 
